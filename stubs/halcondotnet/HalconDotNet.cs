@@ -1,5 +1,4 @@
 // Stand-in for MVTec's HALCON/.NET, which no registry serves: only what the beep package's interfaces call.
-// It loads the packages that HALCONEXTENSIONS names and runs their operators.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -91,7 +90,7 @@ namespace HalconDotNet
     public static void PostCall(IntPtr proc, int err)
     {
       GCHandle.FromIntPtr(proc).Free();
-      if (err > 5)
+      if (err != 2)
         throw new HOperatorException(err);
     }
   }
