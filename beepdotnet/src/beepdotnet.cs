@@ -14,8 +14,8 @@ namespace HalconDotNet
         offset = HbeepGetOffset();
         if (offset < 0)
         {
-          IntPtr preCallInstRoot = HalconAPI.PreCall(0);
-          HalconAPI.PostCall(preCallInstRoot, 2);
+          IntPtr proc = HalconAPI.PreCall(0);
+          HalconAPI.PostCall(proc, 2);
           offset = HbeepGetOffset();
           if (offset < 0)
             HOperatorException.throwInfo(2205, "<unknown>");
@@ -25,55 +25,55 @@ namespace HalconDotNet
     }
     public static void CloseBeep(HTuple beepHandle)
     {
-      IntPtr procedureInst = PreCallUser(0);
-      HalconAPI.Store(procedureInst, 0, beepHandle);
-      int returnValues = HalconAPI.CallProcedure(procedureInst);
+      IntPtr proc = PreCallUser(0);
+      HalconAPI.Store(proc, 0, beepHandle);
+      int err = HalconAPI.CallProcedure(proc);
       beepHandle.UnPinTuple();
-      HalconAPI.PostCall(procedureInst,returnValues);
+      HalconAPI.PostCall(proc,err);
     }
     public static void SoundBeep(HTuple beepHandle)
     {
-      IntPtr procedureInst = PreCallUser(1);
-      HalconAPI.Store(procedureInst, 0, beepHandle);
-      int returnValues = HalconAPI.CallProcedure(procedureInst);
+      IntPtr proc = PreCallUser(1);
+      HalconAPI.Store(proc, 0, beepHandle);
+      int err = HalconAPI.CallProcedure(proc);
       beepHandle.UnPinTuple();
-      HalconAPI.PostCall(procedureInst,returnValues);
+      HalconAPI.PostCall(proc,err);
     }
     public static void GetBeepParam(HTuple beepHandle, HTuple param, out HTuple value)
     {
-      IntPtr preCallInstRoot = PreCallUser(2);
-      HalconAPI.Store(preCallInstRoot, 0, beepHandle);
-      HalconAPI.Store(preCallInstRoot, 1, param);
-      HalconAPI.InitOCT(preCallInstRoot, 0);
-      int returnValues = HalconAPI.CallProcedure(preCallInstRoot);
+      IntPtr proc = PreCallUser(2);
+      HalconAPI.Store(proc, 0, beepHandle);
+      HalconAPI.Store(proc, 1, param);
+      HalconAPI.InitOCT(proc, 0);
+      int err = HalconAPI.CallProcedure(proc);
       beepHandle.UnPinTuple();
       param.UnPinTuple();
-      returnValues = HTuple.LoadNew(preCallInstRoot, 0, HTupleType.INTEGER, returnValues, out value);
-      HalconAPI.PostCall(preCallInstRoot, returnValues);
+      err = HTuple.LoadNew(proc, 0, HTupleType.INTEGER, err, out value);
+      HalconAPI.PostCall(proc, err);
     }
     public static void SetBeepParam(HTuple beepHandle, HTuple param, HTuple value)
     {
-      IntPtr procedureInst = PreCallUser(3);
-      HalconAPI.Store(procedureInst, 0, beepHandle);
-      HalconAPI.Store(procedureInst, 1, param);
-      HalconAPI.Store(procedureInst, 2, value);
-      int returnValues = HalconAPI.CallProcedure(procedureInst);
+      IntPtr proc = PreCallUser(3);
+      HalconAPI.Store(proc, 0, beepHandle);
+      HalconAPI.Store(proc, 1, param);
+      HalconAPI.Store(proc, 2, value);
+      int err = HalconAPI.CallProcedure(proc);
       beepHandle.UnPinTuple();
       param.UnPinTuple();
       value.UnPinTuple();
-      HalconAPI.PostCall(procedureInst,returnValues);
+      HalconAPI.PostCall(proc,err);
     }
     public static void CreateBeep(HTuple frequency, HTuple time, out HTuple beepHandle)
     {
-      IntPtr preCallInstRoot = PreCallUser(4);
-      HalconAPI.Store(preCallInstRoot, 0, frequency);
-      HalconAPI.Store(preCallInstRoot, 1, time);
-      HalconAPI.InitOCT(preCallInstRoot, 0);
-      int returnValues = HalconAPI.CallProcedure(preCallInstRoot);
+      IntPtr proc = PreCallUser(4);
+      HalconAPI.Store(proc, 0, frequency);
+      HalconAPI.Store(proc, 1, time);
+      HalconAPI.InitOCT(proc, 0);
+      int err = HalconAPI.CallProcedure(proc);
       frequency.UnPinTuple();
       time.UnPinTuple();
-      returnValues = HTuple.LoadNew(preCallInstRoot, 0, HTupleType.INTEGER, returnValues, out beepHandle);
-      HalconAPI.PostCall(preCallInstRoot, returnValues);
+      err = HTuple.LoadNew(proc, 0, HTupleType.INTEGER, err, out beepHandle);
+      HalconAPI.PostCall(proc, err);
     }
   }
 }
