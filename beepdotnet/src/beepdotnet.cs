@@ -14,8 +14,7 @@ namespace HalconDotNet
         offset = HbeepGetOffset();
         if (offset < 0)
         {
-          IntPtr proc = HalconAPI.PreCall(0);
-          HalconAPI.PostCall(proc, 2);
+          HalconAPI.PostCall(HalconAPI.PreCall(0), 2);
           offset = HbeepGetOffset();
           if (offset < 0)
             HOperatorException.throwInfo(2205, "<unknown>");

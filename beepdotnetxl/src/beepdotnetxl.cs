@@ -1,13 +1,12 @@
 using System;
 using System.Runtime.InteropServices;
-using HalconDotNet;
 namespace HalconDotNet
 {
 public class HBeep
     {
 [DllImport("beepxl",EntryPoint="HbeepGetOffset")]
 private static extern int HbeepGetOffset();
-private static int offset = (int)-1;
+private static int offset = -1;
 static IntPtr PreCallUser(int localProcIndex)
         {
           if (offset<0)
@@ -15,7 +14,7 @@ static IntPtr PreCallUser(int localProcIndex)
           offset = HbeepGetOffset();
           if (offset < 0)
           {
-            IntPtr proc=HalconAPI.PreCall(0); HalconAPI.PostCall(proc,2);
+            HalconAPI.PostCall(HalconAPI.PreCall(0),2);
             offset = HbeepGetOffset();
             if (offset < 0)
               HOperatorException.throwInfo(2205, "<unknown>");
