@@ -64,7 +64,7 @@ public class BeepTests
   }
 
   [Fact]
-  public void HalconXlInterfaceRunsEveryJob()
+  public void HalconXlInterfaceRunsEveryOperator()
   {
     HTuple beepHandle, value;
     xl::HalconDotNet.HBeep.CreateBeep(new HTuple(440), new HTuple(100), out beepHandle);
